@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Min-priority queue; values with equal priority come out in insertion order.
+/// </summary>
+public class PriorityQueue<P,V>
+{
+	private SortedDictionary<P, LinkedList<V>> list =
+		new SortedDictionary<P, LinkedList<V>>();
+	
+	public void Enqueue (V value, P priority)
+	{
+		LinkedList<V> linkedList;
+		if (!list.TryGetValue (priority, out linkedList)) {
+			linkedList = new LinkedList<V> ();
+			list.Add (priority, linkedList);
+		}
+		linkedList.AddLast (value);
+	}
+	
+	//Dequeue and return the minimum value in the queue
+	public V Dequeue ()
+	{
+		// Dequeue on an empty queue throws, so check IsEmpty first.
+		System.Collections.Generic.SortedDictionary<P, System.Collections.Generic.LinkedList<V>>.KeyCollection.Enumerator o = this.list.Keys.GetEnumerator();
+		o.MoveNext();
+		P index = o.Current;
+		
+		System.Collections.Generic.LinkedList<V> list = this.list [index];
+		V value = list.First.Value;
+		list.RemoveFirst();
+		if (list.Count == 0) {
+			this.list.Remove (index);
+		}
+		return value;
+	}
+
+	//Find the value 'value' currently at oldPriority, and move it to newPriority
+	public void Replace(V value, P oldPriority, P newPriority) {
+		// oldPriority must exist as a key; an emptied list is left in place and IsEmpty then stays
+		// false.
+		LinkedList<V> oldList = list[oldPriority];
+		oldList.Remove(value);
+		Enqueue(value,newPriority);
+	}
+
+	public bool IsEmpty {
+		get {
+			return list.Count == 0;
+		}
+	}
+	
+	public override string ToString ()
+	{
+		string result = string.Empty;
+		foreach (P priorityKey in list.Keys) {
+			foreach (V value in list[priorityKey]) {
+				result += value + ", ";
+			}
+		}
+		
+		return result;
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class WeaponAim : MonoBehaviour {
+
+	public Camera playerCamera;
+	public GameObject crosshair;
+	public float aimDistance = 2000;
+
+	void Update () {
+		// Find where the player is aiming, specifically where the mouse is pointing at.
+		Vector3 temp = playerCamera.ScreenToWorldPoint(Input.mousePosition + new Vector3(0, 0, aimDistance));
+
+		// Make this turret look at that point.
+		this.transform.LookAt(temp);
+	
+		if (crosshair != null) {
+			crosshair.transform.position = temp;
+		}
+	}
+}
