@@ -175,7 +175,7 @@ public class AstFieldSceneStart : MonoBehaviour {
 		}
 		
 		//display the countdown
-		if (countdown && GameData.GameState.status == GameData.GameState.State.INGAME)
+		if (countdown && GameData.GameState.status == GameData.GameState.State.PLAYING)
 		{
 			// The elapsed time picks the step: 0 to 1 shows 3, 1 to 2 shows 2, 2 to 3 shows 1, and
 			// 3 to 4 shows GO!, when control is also given.

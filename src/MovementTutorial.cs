@@ -107,7 +107,7 @@ public class MovementTutorial : MonoBehaviour {
 		if (!scriptEnabled) {
 			return;
 		}
-		if (GameData.GameState.status != GameData.GameState.Status.RUNNING)	{
+		if (GameData.GameState.status != GameData.GameState.State.PLAYING)	{
 			return;
 		}
 		// Stops an index past the end of textElements when TextWindow runs.

@@ -159,7 +159,7 @@ public class SceneStart : MonoBehaviour {
 			GUI.Label(new Rect(Screen.width/2 - 300, Screen.height - 100, 600, 100), "Press any key to begin", "LoadText");
 		}
 		//display the countdown
-		if (countdown && GameData.GameState.status == GameData.GameState.State.INGAME)
+		if (countdown && GameData.GameState.status == GameData.GameState.State.PLAYING)
 		{
 			// Step by elapsed time: under 1 shows 3, under 2 shows 2, under 3 shows 1, under 4
 			// shows GO!.

@@ -81,7 +81,7 @@ public class WaypointTutorial : MonoBehaviour {
 		if (!scriptEnabled) {
 			return;
 		}
-		if (GameData.GameState.status != GameData.GameState.Status.RUNNING)	{
+		if (GameData.GameState.status != GameData.GameState.State.PLAYING)	{
 			return;
 		}
 		if (scriptStep >= textElements.Length) {
