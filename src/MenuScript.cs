@@ -221,6 +221,7 @@ public class MenuScript : MonoBehaviour {
             GameState.bestTutorialTime = PlayerPrefs.GetFloat("bestTutorialTime");
             GameState.bestGraveyardTime = PlayerPrefs.GetFloat("bestGraveyardTime");
             GameState.bestFleetTime = PlayerPrefs.GetFloat("bestFleetTime");
+            GameState.bestAstFieldTime = PlayerPrefs.GetFloat("bestAstFieldTime");
             // A best time above zero is the only record that a level was finished. A missing key
             // reads as 0, so that level stays not completed.
             if (GameState.bestTutorialTime > 0) {
@@ -231,6 +232,9 @@ public class MenuScript : MonoBehaviour {
             }
             if (GameState.bestFleetTime > 0) {
                 GameState.fleetCompleted = true;
+            }
+            if (GameState.bestAstFieldTime > 0) {
+                GameState.astFieldCompleted = true;
             }
 
             // Stored codes are 1 NORMAL, 2 FAST, 3 INSTANT, the same as in savePrefs. A missing

@@ -11,6 +11,7 @@ public class SaveGameManager : MonoBehaviour {
 		PlayerPrefs.SetFloat("bestTutorialTime", GameData.GameState.bestTutorialTime);
 		PlayerPrefs.SetFloat("bestGraveyardTime", GameData.GameState.bestGraveyardTime);
 		PlayerPrefs.SetFloat("bestFleetTime", GameData.GameState.bestFleetTime);
+		PlayerPrefs.SetFloat("bestAstFieldTime", GameData.GameState.bestAstFieldTime);
 		
 		// Stored codes: 1 for the default speed, 2 for FAST, 3 for INSTANT; loading code must use
 		// the same mapping.
@@ -32,5 +33,6 @@ public class SaveGameManager : MonoBehaviour {
 		PlayerPrefs.SetInt("showConfirmationPopups", GameData.GameState.showConfirmationPopups ? 1 : 0);
 		
 		PlayerPrefs.SetFloat("bgMusicVolume", GameData.GameState.bgMusicVolume);
+		PlayerPrefs.SetFloat("fxVolume", GameData.GameState.fxVolume);
 	}
 }
