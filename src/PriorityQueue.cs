@@ -37,10 +37,12 @@ public class PriorityQueue<P,V>
 
 	//Find the value 'value' currently at oldPriority, and move it to newPriority
 	public void Replace(V value, P oldPriority, P newPriority) {
-		// oldPriority must exist as a key; an emptied list is left in place and IsEmpty then stays
-		// false.
+		// oldPriority must exist as a key; an emptied list is removed, as Dequeue does.
 		LinkedList<V> oldList = list[oldPriority];
 		oldList.Remove(value);
+		if (oldList.Count == 0) {
+			list.Remove (oldPriority);
+		}
 		Enqueue(value,newPriority);
 	}
 
