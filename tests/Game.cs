@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,11 +10,15 @@ using Xunit;
 /// <summary>What every test starts from: a new engine run and the game's static state as at start-up.</summary>
 public abstract class Game
 {
+	// The game's static state as first read, before any test changed it.
+	static readonly Dictionary<FieldInfo, object> startUp = new[] { typeof(GameData.GameState), typeof(HangerData.LevelState), typeof(PongGameState) }
+		.SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
+
 	protected Game()
 	{
 		Engine.Reset(1920, 1080);
-		foreach (Type t in new[] { typeof(GameData.GameState), typeof(HangerData.LevelState), typeof(PongGameState) })
-			t.TypeInitializer.Invoke(null, null);
+		foreach (var field in startUp) field.Key.SetValue(null, field.Value);
 	}
 
 	protected static GameObject Make(string name, params Type[] components)

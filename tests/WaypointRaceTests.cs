@@ -5,8 +5,6 @@ using Xunit;
 
 public class WaypointRaceTests : Game
 {
-	// Game's reset does not bring GameState.status back (an invoked type initializer runs only once), so races start PLAYING.
-	public WaypointRaceTests() { GameState.status = GameState.State.PLAYING; }
 
 	static GameObject At(GameObject go, float x, float y, float z) { go.transform.position = new Vector3(x, y, z); return go; }
 
