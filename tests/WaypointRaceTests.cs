@@ -5,7 +5,6 @@ using Xunit;
 
 public class WaypointRaceTests : Game
 {
-
 	static GameObject At(GameObject go, float x, float y, float z) { go.transform.position = new Vector3(x, y, z); return go; }
 
 	static void Near(Vector3 expected, Vector3 actual) { Assert.True((expected - actual).magnitude < 0.01f, expected + " != " + actual); }
