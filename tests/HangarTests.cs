@@ -10,17 +10,6 @@ public class HangarTests : Game
 	GameObject cam;
 	HangerNavigation nav;
 
-	// Game's reset does not reach these: a type initializer invoked again does nothing on this runtime.
-	public HangarTests()
-	{
-		GameState.status = GameState.State.PLAYING;
-		GameState.ingameMenuState = GameState.IngameMenuState.MAIN;
-		GameState.textSpeed = GameState.TextSpeedOptions.NORMAL;
-		GameState.showTips = GameState.showConfirmationPopups = true;
-		LevelState.currentStage = LevelState.Stages.TUTORIAL;
-		LevelState.infoDisplay = LevelState.InfoType.STAGE;
-	}
-
 	// The hangar as its scene holds it: a ship 20 units ahead of each stage view, paths bowing outward between views.
 	void Hangar()
 	{
