@@ -4,7 +4,7 @@ using UnityEngine;
  * Particle One-Time Emit Script:
  * 
  * This script fires a burst of particles when the
- * attached object starts and again every frame.
+ * attached object starts.
  * Use to bypass the Unity particle editor's "emit" checkbox,
  * which does not seem to function. 
  * 
@@ -16,12 +16,6 @@ public class ParticleOneTimeEmit : MonoBehaviour {
 	
 	
 	void Start () {
-		// Emits once on start and then again every frame in Update, not only once.
-		particleEmitter.Emit();
-	}
-	
-	void Update ()
-	{
 		particleEmitter.Emit();
 	}
 	

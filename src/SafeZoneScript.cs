@@ -116,6 +116,8 @@ public class SafeZoneScript : MonoBehaviour {
 
             if (scaryFXPlayer && heartbeatFast && playingSlowHeartbeat)
             {
+                scaryFXPlayer.Stop();
+                scaryFXPlayer.PlayOneShot(heartbeatFast, GameData.GameState.fxVolume);
                 playingSlowHeartbeat = false;
                 playingFastHeartbeat = true;
             }
