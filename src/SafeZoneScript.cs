@@ -40,6 +40,7 @@ public class SafeZoneScript : MonoBehaviour {
                     safeZoneExitTime = Time.time;
                 }
 
+                bool wasInSafeZone = playerInSafeZone;
                 playerInSafeZone = false;
 
                 foreach (Collider c in safeZones)
@@ -49,7 +50,7 @@ public class SafeZoneScript : MonoBehaviour {
 
                         // Only on the frame of re-entry: cuts the sounds and tweens and fades the
                         // screen back in.
-                        if (!playerInSafeZone)
+                        if (!wasInSafeZone && !playerInSafeZone)
                         {
                             scaryFXPlayer.Stop();
                             iTween.Stop(this.gameObject);

@@ -368,7 +368,6 @@ public class EventTests : Game
 		Near(new Vector3(101, 2 + bob, 3), drone.transform.position, 0.001f);
 		Assert.Equal(40f, speaker.audio.volume);
 		Assert.Equal((GameState.status, GameState.profileName, 40f), (vars.status, vars.profileName, vars.fxVolume));
-		GameState.fxVolume = 100;
 	}
 
 	[Fact]
