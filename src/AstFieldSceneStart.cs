@@ -111,7 +111,6 @@ public class AstFieldSceneStart : MonoBehaviour {
 			
 			//halt camera and fade out upon start command
 			iTween.Stop(sceneCamera);
-			iTween.Stop(iTween.cameraFade);
 			// TriggerStart runs only after this half second fade to black finishes, so the camera
 			// jump is hidden.
 			iTween.CameraFadeTo(iTween.Hash("amount", 1f, "time", 0.5f, "oncompletetarget", gameObject, "oncomplete", "TriggerStart"));

@@ -84,7 +84,6 @@ public class GraveyardSceneStart : MonoBehaviour {
         {
             gameStarted = true;
             iTween.Stop(sceneCamera);
-            iTween.Stop(iTween.cameraFade);
             iTween.CameraFadeTo(iTween.Hash("amount", 1f, "time", .5f, "oncompletetarget", this.gameObject, "oncomplete", "TriggerStart"));
         }
 

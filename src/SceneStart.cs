@@ -99,7 +99,6 @@ public class SceneStart : MonoBehaviour {
 			
 			//halt camera and fade out upon start command
 			iTween.Stop(sceneCamera);
-			iTween.Stop(iTween.cameraFade);
 			iTween.CameraFadeTo(iTween.Hash("amount", 1f, "time", 0.5f, "oncompletetarget", gameObject, "oncomplete", "TriggerStart"));
 		}
 		

@@ -10,15 +10,6 @@ public class RaceTests : Game
 	GameObject camera, player, ship, opponent, timer, hidden, glass;
 	Material normal = new Material(Shader.Find("Glass")), darker = new Material(Shader.Find("Dark Glass"));
 
-	// Game's rerun of GameState's initializer leaves earlier tests' values here, so the state these tests read starts as at start-up.
-	public RaceTests()
-	{
-		GameState.status = GameState.State.PLAYING;
-		GameState.ingameMenuState = GameState.IngameMenuState.MAIN;
-		GameState.showConfirmationPopups = true;
-		GameState.graveyardCompleted = GameState.fleetCompleted = GameState.astFieldCompleted = false;
-	}
-
 	// A race scene as a stage scene holds it, run by the given intro script (made first, so it
 	// starts first and holds back the player's and opponent's scripts).
 	void RaceScene(Type intro, Type manager)

@@ -218,14 +218,18 @@ public class iTween : MonoBehaviour
 		}
 	}
 
-	// Ends the running tweens of the same kind on this object, reads the start values and the
-	// duration, and sends onstart.
+	// Ends the tweens of the same kind on this object made before this one (running or still
+	// waiting: a later call takes over), reads the start values and the duration, and sends onstart.
 	void Begin()
 	{
 		started = true;
 		foreach (iTween other in live.ToArray())
-			if (other != this && other != null && other.started && !other.done && other.kind == kind && other.gameObject == gameObject)
+		{
+			if (other == this)
+				break;
+			if (other != null && !other.done && other.kind == kind && other.gameObject == gameObject)
 				other.Kill();
+		}
 		duration = GetFloat(args, "time", 1f);
 		if (kind == Kind.Move)
 		{
