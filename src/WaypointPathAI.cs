@@ -29,7 +29,6 @@ public class WaypointPathAI : MonoBehaviour {
 
     void Start() {
         index = 0;
-        maxIndex = 0;
     }
 
     void SetPath(PathBehavior path) {

@@ -18,7 +18,7 @@ public class WaypointRaceTests : Game
 		return racer;
 	}
 
-	/// <summary>The AI's waypoint; made before its path so that SetPath comes after its Start.</summary>
+	/// <summary>The AI's waypoint.</summary>
 	static WaypointPathAI AiGate(GameObject racer, float radius)
 	{
 		var gate = Make("AI Gate", typeof(WaypointPathAI)).GetComponent<WaypointPathAI>();
@@ -76,8 +76,8 @@ public class WaypointRaceTests : Game
 	public void RivalWithinRadiusTakesItsWaypointOutAndBackAlongTheFleetRouteAndLosesAtTheLast()
 	{
 		GameObject rival = Racer("Rival");
-		WaypointPathAI aiGate = AiGate(rival, 50);
 		var fleet = Make("Fleet", typeof(FleetPathHandler)).GetComponent<FleetPathHandler>();
+		WaypointPathAI aiGate = AiGate(rival, 50);
 		fleet.duels = new[] { At(Make("Duel 1"), 1000, 0, 0), At(Make("Duel 2"), 2000, 0, 0) };
 		fleet.sat = At(Make("Sat"), 3000, 0, 0);
 		aiGate.transform.parent = fleet.transform;
