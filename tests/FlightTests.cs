@@ -9,14 +9,6 @@ public class FlightTests : Game
 {
 	GameObject prefabs;
 
-	/// <summary>A race under way, as a stage's start leaves it (Game's reset of GameState does not take).</summary>
-	public FlightTests()
-	{
-		GameState.status = GameState.State.PLAYING;
-		GameState.playerControl = GameState.playerLook = GameState.playerStrafe = GameState.playerAccelerate = true;
-		GameState.inUIElement = false;
-	}
-
 	/// <summary>An object kept out of the scene (under an inactive holder), as a prefab asset is.</summary>
 	GameObject Prefab(string name, params Type[] components)
 	{
