@@ -6,12 +6,8 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None, Backspace, Tab, Return, Escape, Space, Delete,
-		UpArrow, DownArrow, RightArrow, LeftArrow,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		LeftShift, RightShift, LeftControl, RightControl,
-		Mouse0, Mouse1, Mouse2
+		None, Backspace, Return, Escape, Space,
+		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
 	}
 
 	/// <summary>The input device. The host sets what is held; Down/Up compare with the end of the previous frame.</summary>
@@ -40,22 +36,9 @@ namespace UnityEngine
 			return axes.TryGetValue(axisName, out v) ? v : 0f;
 		}
 
-		public static bool GetKey(KeyCode key)
-		{
-			int m = MouseOf(key);
-			return m >= 0 ? GetMouseButton(m) : keys.Contains(key);
-		}
-
 		public static bool GetKeyDown(KeyCode key)
 		{
-			int m = MouseOf(key);
-			return m >= 0 ? GetMouseButtonDown(m) : keys.Contains(key) && !prevKeys.Contains(key);
-		}
-
-		public static bool GetKeyUp(KeyCode key)
-		{
-			int m = MouseOf(key);
-			return m >= 0 ? GetMouseButtonUp(m) : !keys.Contains(key) && prevKeys.Contains(key);
+			return keys.Contains(key) && !prevKeys.Contains(key);
 		}
 
 		public static bool GetMouseButton(int button) { return mouse.Contains(button); }
@@ -80,17 +63,6 @@ namespace UnityEngine
 		/// <summary>Text typed this frame; '\b' is a backspace.</summary>
 		public static string inputString { get { return typed; } }
 
-		static int MouseOf(KeyCode key)
-		{
-			switch (key)
-			{
-				case KeyCode.Mouse0: return 0;
-				case KeyCode.Mouse1: return 1;
-				case KeyCode.Mouse2: return 2;
-				default: return -1;
-			}
-		}
-
 		// ---- host calls ----
 
 		public static void SetButton(string name, bool held)
@@ -107,10 +79,7 @@ namespace UnityEngine
 
 		public static void SetKey(KeyCode key, bool held)
 		{
-			int m = MouseOf(key);
-			if (m >= 0) SetMouseButton(m, held);
-			else if (held) keys.Add(key);
-			else keys.Remove(key);
+			if (held) keys.Add(key); else keys.Remove(key);
 		}
 
 		public static void SetMouseButton(int button, bool held)
