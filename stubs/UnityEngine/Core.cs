@@ -553,18 +553,20 @@ namespace UnityEngine
 					b.started = true;
 					Call(b, "Start");
 				}
+			// No behaviour starts later in the frame, so the ones started now are all that run.
+			List<MonoBehaviour> running = Behaviours().Where(b => b.started).ToList();
 			if (Time.timeScale > 0) {
-				Each("FixedUpdate");
+				Each(running, "FixedUpdate");
 				Physics.Simulate(Time.fixedDeltaTime);
 			}
-			Each("Update");
+			Each(running, "Update");
 			foreach (Coroutine co in coroutines.ToList())
 				if (!co.done && Live(co.owner) && co.steppedFrame != Time.frameCount && Time.time >= co.resumeAt && (co.waitFor == null || co.waitFor.done))
 					StepCoroutine(co);
 			coroutines.RemoveAll(co => co.done || co.owner == null);
-			Each("LateUpdate");
+			Each(running, "LateUpdate");
 			GUI.BeginFrame();
-			Each("OnGUI");
+			Each(running, "OnGUI");
 			foreach (var entry in destroyQueue.ToList())
 				if (entry.Value <= Time.time) {
 					destroyQueue.Remove(entry);
@@ -581,10 +583,10 @@ namespace UnityEngine
 
 		static bool Live(Component c) { return !c.destroyed && c.gameObject.activeInHierarchy; }
 
-		static void Each(string message)
+		static void Each(List<MonoBehaviour> running, string message)
 		{
-			foreach (MonoBehaviour b in Behaviours())
-				if (b.started && b.enabled && Live(b)) Call(b, message);
+			foreach (MonoBehaviour b in running)
+				if (b.enabled && Live(b)) Call(b, message);
 		}
 
 		internal static void Awake(MonoBehaviour b)
