@@ -112,6 +112,8 @@ public class EventTests : Game
 		player.transform.rotation = Quaternion.Euler(0, 37, 0);
 		Engine.Step(2);
 		Assert.True(Drawn("Targets: 1/1") && Drawn("Next") && !look.renderer.enabled);
+		Rect window = Engine.Drawn.Single(d => d.Kind == "Window").Rect, next = Engine.Drawn.Single(d => d.Text == "Next").Rect;
+		Assert.True(window.height == 200 && next.y > window.y && next.yMax <= window.yMax, window + " holds " + next);
 		Click("Next");
 		Assert.Equal((true, false, true, false), Control());
 
@@ -143,12 +145,17 @@ public class EventTests : Game
 		Assert.True(Drawn("Reach them all.\n\nWaypoints: 2/2") && Drawn("Next"));
 		Click("Skip");
 		Assert.True(Drawn("Go (1/1)") && !Drawn("Race (3/4)"));
+		Click("Close");
+		Quaternion heading = player.transform.rotation;
+		Input.SetMouseButton(0, true);
+		Engine.Step();
+		Assert.True(!Drawn("Go (1/1)") && player.transform.rotation != heading);
 	}
 
 	[Fact]
 	public void TheAngelAppearsFlickersAndVanishesWhenItsLightGoesOut()
 	{
-		GameObject player = Player(typeof(SphereCollider));
+		GameObject player = Player(typeof(SphereCollider), typeof(Rigidbody));
 		GameObject angel = Make("Angel", typeof(Renderer)), statue = Make("Statue");
 		var light = Add<Light>("Angel light");
 		GameObject scare = Make("Scare", typeof(AngelSpook), typeof(AngelSpookyFlicker), typeof(AngelVanish));
@@ -255,7 +262,7 @@ public class EventTests : Game
 	[Fact]
 	public void EventTriggerKeepsItsOnceResetDelayAndPlayerRules()
 	{
-		GameObject player = Player(typeof(SphereCollider)), crate = Make("Crate", typeof(SphereCollider));
+		GameObject player = Player(typeof(SphereCollider), typeof(Rigidbody)), crate = Make("Crate", typeof(SphereCollider), typeof(Rigidbody));
 		GameObject beeper = Speaker("beep");
 		Vector3 a = Vector3.zero, b = new Vector3(100, 0, 0), c = new Vector3(200, 0, 0);
 		Zone(a, "TriggerSound", beeper);

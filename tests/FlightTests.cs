@@ -143,7 +143,7 @@ public class FlightTests : Game
 	[Fact]
 	public void LaserShotsWearAnEnemyDownAndItSpinsOutExplodesAndIsGone()
 	{
-		var laser = Prefab("Laser", typeof(SphereCollider), typeof(CustomProjectile), typeof(TrailRenderer));
+		var laser = Prefab("Laser", typeof(SphereCollider), typeof(Rigidbody), typeof(CustomProjectile), typeof(TrailRenderer));
 		laser.collider.isTrigger = true;
 		var turret = Make("Turret", typeof(BoxCollider), typeof(PlayerStatus), typeof(LaserGun));
 		turret.GetComponent<BoxCollider>().size = Vector3.one * 20;
@@ -180,7 +180,7 @@ public class FlightTests : Game
 		Engine.Run(2.1f);
 		Assert.True(enemy == null);
 
-		var drone = Make("Drone", typeof(BoxCollider), typeof(PlayerStatus));
+		var drone = Make("Drone", typeof(BoxCollider), typeof(Rigidbody), typeof(PlayerStatus));
 		var zone = Make("Zone", typeof(BoxCollider)).AddComponent<TriggerHurt>();
 		zone.collider.isTrigger = true;
 		zone.transform.position = drone.transform.position = new Vector3(500, 0, 0);

@@ -168,6 +168,8 @@ public class MainMenuTests : Game
 		Input.SetMousePosition(new Vector3(newGame.x, Screen.height - newGame.y, 0));
 		Input.SetMouseButton(0, true);
 		Engine.Step();
+		Input.SetMouseButton(0, false);
+		Engine.Step();
 		Assert.True(Drawn("Loading..."));
 		Assert.Equal(new[] { "Pong", "TestScene" }, Engine.LevelLoads);
 	}

@@ -12,7 +12,7 @@ public class WaypointRaceTests : Game
 	/// <summary>A racer whose collider sits on a child, its hull.</summary>
 	static GameObject Racer(string tag)
 	{
-		GameObject racer = Make(tag);
+		GameObject racer = Make(tag, typeof(Rigidbody));
 		racer.tag = tag;
 		Make("Hull", typeof(SphereCollider)).transform.parent = racer.transform;
 		return racer;
@@ -122,6 +122,9 @@ public class WaypointRaceTests : Game
 		Engine.Step();
 		Near(new Vector3(100, 0, 0), aiGate.transform.position);
 
+		At(Make("Crate", typeof(BoxCollider)), 500, 500, 500);
+		Engine.Step();
+		Near(new Vector3(500, 500, 500), box.transform.position);
 		At(player, 500, 500, 500);
 		Engine.Step();
 		Vector3 p = box.transform.position;

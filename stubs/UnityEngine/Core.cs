@@ -512,7 +512,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Clicks the centre of the last frame's control whose text (or style name) is given: a mouse-down
-		/// frame, then a mouse-up frame. False when no such control was drawn.</summary>
+		/// frame, a mouse-up frame, then a frame that draws the result. False when no such control was drawn.</summary>
 		public static bool Click(string textOrStyle)
 		{
 			DrawnControl control = GUI.Drawn.LastOrDefault(d => d.Kind != "Label" && d.Kind != "Window" && d.Kind != "Texture"
@@ -529,7 +529,7 @@ namespace UnityEngine
 			Input.SetMouseButton(0, true);
 			Step();
 			Input.SetMouseButton(0, false);
-			Step();
+			Step(2);
 		}
 
 		internal static void Write(string kind, object message)
@@ -566,7 +566,11 @@ namespace UnityEngine
 			coroutines.RemoveAll(co => co.done || co.owner == null);
 			Each(running, "LateUpdate");
 			GUI.BeginFrame();
-			Each(running, "OnGUI");
+			foreach (MonoBehaviour b in running)
+				if (b.enabled && Live(b)) {
+					Call(b, "OnGUI");
+					GUI.EndOnGUI();
+				}
 			foreach (var entry in destroyQueue.ToList())
 				if (entry.Value <= Time.time) {
 					destroyQueue.Remove(entry);

@@ -82,9 +82,12 @@ namespace UnityEngine
 		static Vector2 offset;             // origin of the window whose function is running
 		static int windowId = -1;          // id of that window
 		static bool inWindow;              // a window function is running
-		static Rect windowRect;            // its rect as Window will return it (moved by DragWindow)
+		static Rect windowRect;            // its rect, moved by DragWindow; the next Window call returns the move
 		static Rect? focus;                // screen rect of the text field with keyboard focus
 		static int? dragId;                // window being dragged while mouse 0 is held
+		static string hot;                 // button or toggle that took the mouse-down, until the mouse-up
+		static List<Action> windows = new List<Action>();                 // window functions to run after this OnGUI
+		static Dictionary<int, Vector2> dragged = new Dictionary<int, Vector2>();  // a window's drag, for its next Window call
 
 		/// <summary>The skin in use; a default skin when none is set.</summary>
 		public static GUISkin skin
@@ -111,7 +114,7 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
 			DrawnControl c = Record("Button", position, text, style);
-			bool clicked = Pressed(c.Rect);
+			bool clicked = Clicked(c);
 			c.Value = clicked;
 			return clicked;
 		}
@@ -121,7 +124,7 @@ namespace UnityEngine
 		public static bool Toggle(Rect position, bool value, string text)
 		{
 			DrawnControl c = Record("Toggle", position, text, null);
-			if (Pressed(c.Rect)) value = !value;
+			if (Clicked(c)) value = !value;
 			c.Value = value;
 			return value;
 		}
@@ -173,24 +176,26 @@ namespace UnityEngine
 
 		// ---- windows ----
 
-		/// <summary>Records the window, runs its function with rects relative to it, returns its (possibly dragged) rect.</summary>
+		/// <summary>Records the window and returns its rect as it stands (moved by a drag); its function runs after
+		/// the OnGUI that called Window returns, with rects relative to the window.</summary>
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text)
 		{
+			Vector2 drag;
+			if (dragged.TryGetValue(id, out drag)) {
+				dragged.Remove(id);
+				clientRect.x += drag.x;
+				clientRect.y += drag.y;
+			}
 			Record("Window", clientRect, text, null);
-			Vector2 oldOffset = offset; int oldId = windowId; Rect oldRect = windowRect; bool oldIn = inWindow;
-			offset = new Vector2(offset.x + clientRect.x, offset.y + clientRect.y);
-			windowId = id;
-			windowRect = clientRect;
-			inWindow = true;
-			try
-			{
+			Vector2 origin = new Vector2(offset.x + clientRect.x, offset.y + clientRect.y);
+			GUISkin windowSkin = current;
+			windows.Add(() => {
+				offset = origin; windowId = id; windowRect = clientRect; inWindow = true; current = windowSkin;
 				if (func != null) func(id);
-				return windowRect;
-			}
-			finally
-			{
-				offset = oldOffset; windowId = oldId; windowRect = oldRect; inWindow = oldIn;
-			}
+				if (windowRect.x != clientRect.x || windowRect.y != clientRect.y)
+					dragged[id] = new Vector2(windowRect.x - clientRect.x, windowRect.y - clientRect.y);
+			});
+			return clientRect;
 		}
 
 		/// <summary>Inside a window function: a press in dragArea (relative to the window) drags the window while held.</summary>
@@ -220,6 +225,16 @@ namespace UnityEngine
 
 		static bool Pressed(Rect screenRect) { return Input.GetMouseButtonDown(0) && screenRect.Contains(MousePoint()); }
 
+		/// <summary>The first button or toggle under the mouse-down takes it; it is clicked by a mouse-up inside it.</summary>
+		static bool Clicked(DrawnControl c)
+		{
+			string id = c.Kind + " " + c.Rect;
+			if (hot == null && Pressed(c.Rect)) hot = id;
+			if (hot != id || !Input.GetMouseButtonUp(0)) return false;
+			hot = null;
+			return c.Rect.Contains(MousePoint());
+		}
+
 		static DrawnControl Record(string kind, Rect position, string text, GUIStyle style)
 		{
 			DrawnControl c = new DrawnControl();
@@ -239,6 +254,23 @@ namespace UnityEngine
 			current = null;                                     // each frame's OnGUI starts with the default skin
 			if (Input.GetMouseButtonDown(0)) focus = null;       // a field hit this frame takes it back
 			if (!Input.GetMouseButton(0)) dragId = null;
+			if (!Input.GetMouseButton(0) && !Input.GetMouseButtonUp(0)) hot = null;
+		}
+
+		/// <summary>Called by the engine after each OnGUI: runs the windows it drew, then restores its state.</summary>
+		internal static void EndOnGUI()
+		{
+			GUISkin skinAfter = current;
+			List<Action> pending = windows;
+			windows = new List<Action>();
+			foreach (Action window in pending) {
+				try {
+					window();
+				} catch (Exception e) {
+					Debug.LogException(e);
+				}
+			}
+			offset = Vector2.zero; windowId = -1; windowRect = new Rect(); inWindow = false; current = skinAfter;
 		}
 
 		internal static void ResetAll()
@@ -246,7 +278,8 @@ namespace UnityEngine
 			drawn = new List<DrawnControl>();
 			offset = Vector2.zero; windowId = -1; windowRect = new Rect(); inWindow = false;
 			current = null; defaultSkin = null;
-			focus = null; dragId = null;
+			focus = null; dragId = null; hot = null;
+			windows = new List<Action>(); dragged.Clear();
 		}
 	}
 }

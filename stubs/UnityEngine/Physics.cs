@@ -195,8 +195,11 @@ namespace UnityEngine
 
 		internal static bool Ignored(Collider a, Collider b) { return GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer); }
 
-		/// <summary>One physics step: rigidbodies move, then overlaps that begin send OnTriggerEnter (either one a
-		/// trigger) or OnCollisionEnter (a rigidbody involved), and lasting trigger overlaps send OnTriggerStay.</summary>
+		static bool Moves(Collider c) { return c.attachedRigidbody != null || c is CharacterController; }
+
+		/// <summary>One physics step: rigidbodies move, then overlaps where one of the two has a rigidbody or is a
+		/// character controller begin with OnTriggerEnter (either one a trigger) or OnCollisionEnter (a rigidbody
+		/// involved), and lasting trigger overlaps send OnTriggerStay.</summary>
 		internal static void Simulate(float dt)
 		{
 			foreach (Rigidbody body in Object.FindObjectsOfType(typeof(Rigidbody)).Cast<Rigidbody>()) {
@@ -209,7 +212,7 @@ namespace UnityEngine
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider a = colliders[i], b = colliders[j];
-					if (Related(a, b) || Ignored(a, b) || !a.bounds.Intersects(b.bounds)) continue;
+					if (Related(a, b) || Ignored(a, b) || !(Moves(a) || Moves(b)) || !a.bounds.Intersects(b.bounds)) continue;
 					now.Add((a, b));
 					bool entered = !contacts.Contains((a, b));
 					if (a.isTrigger || b.isTrigger) {
