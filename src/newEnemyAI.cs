@@ -119,8 +119,7 @@ public class newEnemyAI : MonoBehaviour {
 		if(Vector3.Angle(transform.forward, direction)>5) //the a while loop cannot be used here, since nothing else would get done while this happens. Instead you can just increment the rotation until it eventually rotates into proper position
 			transform.rotation = Quaternion.Slerp(transform.rotation, goalRot, Time.deltaTime*RotationSpeed); //incrament rotation
 		
-		// Moves along world forward (+Z), not along the ship's facing.
-		transform.Translate(Vector3.forward*Time.deltaTime*Movespeed,Space.World); //move it in the direction it is facing
+		transform.Translate(Vector3.forward*Time.deltaTime*Movespeed); //move it in the direction it is facing
 		
 		
 		// Only logs; reaching the waypoint does not change the target.

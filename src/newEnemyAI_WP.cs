@@ -90,9 +90,8 @@ public class newEnemyAI_WP : MonoBehaviour {
 			// The list must be non-empty, or this indexing throws.
 			rotateToFace(actualWPList[currentWP].position, 1); //make it face the waypoint
 			
-			// The loss state is set as soon as the last waypoint becomes the target, not when the
-			// ship arrives there.
-			if(currentWP==actualWPList.Count-1) {//if the ship has touched the last waypoint, the game over screen is shown.
+			// Touched means within 120 units, the distance checkWP counts as reached.
+			if(currentWP==actualWPList.Count-1 && Vector3.Distance(transform.position, actualWPList[currentWP].position)<120) {//if the ship has touched the last waypoint, the game over screen is shown.
 				GameData.GameState.status = GameData.GameState.State.LOSE;
 			}
 			
@@ -184,8 +183,7 @@ public class newEnemyAI_WP : MonoBehaviour {
 		if(Vector3.Angle(transform.forward, direction)>5) //the a while loop cannot be used here, since nothing else would get done while this happens. Instead you can just increment the rotation until it eventually rotates into proper position
 			transform.rotation = Quaternion.Slerp(transform.rotation, goalRot, Time.deltaTime*RotationSpeed); //incrament rotation
 		
-		// Moves along world forward (+Z), not along the ship's facing.
-		transform.Translate(Vector3.forward*Time.deltaTime*speed,Space.World); //move it in the direction it is facing
+		transform.Translate(Vector3.forward*Time.deltaTime*speed); //move it in the direction it is facing
 	}
 	
 

@@ -128,12 +128,12 @@ public class WaypointRaceTests : Game
 		Assert.All(new[] { p.x, p.y, p.z }, c => Assert.InRange(c, 1000f, 1100f));
 	}
 
-	static newEnemyAI_WP Enemy(float speed, params float[] wpZ)
+	static newEnemyAI_WP Enemy(float speed, params Vector3[] wps)
 	{
 		var ai = Make("Enemy", typeof(SphereCollider), typeof(newEnemyAI_WP)).GetComponent<newEnemyAI_WP>();
 		ai.shipModel = ai.gameObject;
 		ai.Movespeed = speed;
-		ai.actualWPList = wpZ.Select(z => At(Make("WP"), 100, 0, z).transform).ToList();
+		ai.actualWPList = wps.Select(p => At(Make("WP"), p.x, p.y, p.z).transform).ToList();
 		return ai;
 	}
 
@@ -145,26 +145,31 @@ public class WaypointRaceTests : Game
 	}
 
 	[Fact]
-	public void EnemyShipSteersToItsWaypointsAndSetsLoseWhenTheLastBecomesItsTarget()
+	public void EnemyShipFliesToEachOfItsWaypointsInTurnAndSetsLoseOnlyAtTheLast()
 	{
 		Player(0, -3000);
-		newEnemyAI_WP ai = Enemy(400, 500, 1000, 1500);
-		for (int frames = 0; GameState.status != GameState.State.LOSE && frames < 1000; frames++)
+		Vector3[] course = { new Vector3(0, 0, 500), new Vector3(600, 0, 800), new Vector3(600, 0, 1400) };
+		newEnemyAI_WP ai = Enemy(400, course);
+		int reached = 0;
+		for (int frames = 0; GameState.status != GameState.State.LOSE && frames < 1000; frames++) {
+			if (reached < course.Length && (course[reached] - ai.transform.position).magnitude < 120) reached++;
 			Engine.Step();
-		Assert.InRange(ai.transform.position.z, 930f, 960f);
-		Assert.True(ai.transform.forward.x > 0.1f);
+		}
+		Assert.Equal(course.Length, reached);
+		Assert.Equal(GameState.State.LOSE, GameState.status);
 	}
 
 	[Fact]
-	public void EnemyShipsTurnAwayFromObstaclesAndPlayersAndSpeedUpNearThePlayer()
+	public void EnemyShipsTurnAwayFromObstaclesAndPlayersSpeedUpNearThePlayerAndReachAMarkerOffTheZAxis()
 	{
 		Player(0, -3000);
-		newEnemyAI_WP ai = Enemy(300, 10000, 20000);
+		newEnemyAI_WP ai = Enemy(300, new Vector3(100, 0, 10000));
 		var drone = At(Make("Drone", typeof(SphereCollider), typeof(newEnemyAI)), 5000, 0, 0).GetComponent<newEnemyAI>();
 		drone.shipModel = drone.gameObject;
 		drone.objectCheckRange = 50;
-		drone.waypoint = At(Make("Goal"), 5000, 0, 1000);
-		At(Make("Rock", typeof(SphereCollider)), 5010, 0, 5).tag = "Obstacle";
+		drone.Movespeed = 100;
+		drone.waypoint = At(Make("Goal"), 5300, 0, 400);
+		At(Make("Rock", typeof(SphereCollider)), 5030, 0, 40).tag = "Obstacle";
 		Engine.Step(10);
 		Assert.Equal(60f, ai.transform.position.z, 3);
 		Assert.Equal(0f, ai.transform.forward.x, 3);
@@ -174,6 +179,8 @@ public class WaypointRaceTests : Game
 		Engine.Step(10);
 		Assert.True(ai.transform.position.z > 121f);
 		Assert.True(ai.transform.forward.x < -0.01f);
+		Engine.Run(6);
+		Assert.True((drone.waypoint.transform.position - drone.transform.position).magnitude < 100);
 	}
 
 	static AIFollowPath Follower(float x, bool loop)
