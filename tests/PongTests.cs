@@ -10,6 +10,7 @@ public class PongTests : Game
 	BallManager balls;
 	ScoreTrigger p1Goal, p2Goal;
 	GameObject paddle;
+	PongPaddle p1Paddle, p2Paddle;
 
 	static GUIText Text(string name) { return Make(name, typeof(GUIText)).GetComponent<GUIText>(); }
 
@@ -29,6 +30,17 @@ public class PongTests : Game
 		goal.ballmanager = balls;
 		goal.gamemanager = manager;
 		return goal;
+	}
+
+	static PongPaddle Paddle(ScoreTrigger.Players player, float x)
+	{
+		PongPaddle paddle = Make(player + " Paddle", typeof(BoxCollider), typeof(PongPaddle)).GetComponent<PongPaddle>();
+		paddle.GetComponent<BoxCollider>().size = new Vector3(0.5f, 3, 1);
+		paddle.transform.position = new Vector3(x, 0, 0);
+		paddle.player = player;
+		paddle.minY = -1;
+		paddle.maxY = 1;
+		return paddle;
 	}
 
 	/// <summary>The Pong scene: the ball prefab sits under an inactive holder, out of play, as an asset would.</summary>
@@ -60,6 +72,8 @@ public class PongTests : Game
 
 		p1Goal = Goal(ScoreTrigger.Players.Player1, -8);
 		p2Goal = Goal(ScoreTrigger.Players.Player2, 8);
+		p1Paddle = Paddle(ScoreTrigger.Players.Player1, -7);
+		p2Paddle = Paddle(ScoreTrigger.Players.Player2, 7);
 		paddle = Make("Paddle", typeof(BoxCollider));
 		paddle.transform.position = new Vector3(0, 50, 0);
 		Engine.Step();
@@ -67,11 +81,16 @@ public class PongTests : Game
 
 	List<Transform> Balls() { return balls.transform.Cast<Transform>().ToList(); }
 
-	static void Key(KeyCode key)
+	static void Hold(KeyCode key, int frames)
 	{
 		Input.SetKey(key, true);
-		Engine.Step();
+		Engine.Step(frames);
 		Input.SetKey(key, false);
+	}
+
+	static void Key(KeyCode key)
+	{
+		Hold(key, 1);
 		Engine.Step();
 	}
 
@@ -108,11 +127,24 @@ public class PongTests : Game
 		Assert.Equal("Ann", gui.p1NameText.text);
 		Assert.Equal(1f, Time.timeScale);
 
+		// Player 1's paddle: W up as far as its limit, then S down at 10 a second.
+		Hold(KeyCode.W, 20);
+		Assert.Equal(1f, p1Paddle.transform.position.y);
+		Hold(KeyCode.S, 3);
+		Assert.Equal(0.4f, p1Paddle.transform.position.y, 3);
+
 		Key(KeyCode.Space);
 		Vector3 v = Balls().Single().rigidbody.velocity;
 		Assert.Equal(5f, Mathf.Abs(v.x), 3);
 		Assert.InRange(Mathf.Abs(v.y), 1.25f, 5f);
 		Assert.Equal("serve", Engine.Sounds.Last());
+		// Player 2's paddle keeps level with the ball, then waits at its limit on the ball's side.
+		Transform served = Balls().Single();
+		Engine.Step(3);
+		Assert.NotEqual(0f, served.position.y);
+		Assert.Equal(served.position.y, p2Paddle.transform.position.y, 3);
+		Engine.Run(1);
+		Assert.Equal(Mathf.Sign(served.position.y), p2Paddle.transform.position.y);
 		Engine.Run(2);
 		Assert.Empty(Balls());
 		Assert.Equal(1, PongGameState.p1score + PongGameState.p2score);
@@ -123,8 +155,10 @@ public class PongTests : Game
 		Assert.Equal(PongGameState.State.Paused, PongGameState.status);
 		Assert.True(gui.pauseText.enabled);
 		Vector3 at = ball.position;
-		Engine.Step(10);
+		Hold(KeyCode.W, 10);
+		Hold(KeyCode.S, 10);
 		Assert.Equal(at, ball.position);
+		Assert.Equal(0.4f, p1Paddle.transform.position.y, 3);
 		Key(KeyCode.P);
 		Engine.Step();
 		Assert.False(gui.pauseText.enabled);

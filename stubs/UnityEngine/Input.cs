@@ -36,6 +36,8 @@ namespace UnityEngine
 			return axes.TryGetValue(axisName, out v) ? v : 0f;
 		}
 
+		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+
 		public static bool GetKeyDown(KeyCode key)
 		{
 			return keys.Contains(key) && !prevKeys.Contains(key);
