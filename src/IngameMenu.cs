@@ -37,7 +37,7 @@ public class IngameMenu : MonoBehaviour {
 					GameData.GameState.ingameMenuState = GameData.GameState.IngameMenuState.MAIN;
 				}
 				
-			} else if ((GameData.GameState.status != GameData.GameState.State.WIN) && (GameData.GameState.status != GameData.GameState.State.LOSE)) {
+			} else if ((GameData.GameState.status != GameData.GameState.State.WIN) && (GameData.GameState.status != GameData.GameState.State.LOSE) && (GameData.GameState.status != GameData.GameState.State.GAMEOVER)) {
 				GameData.GameState.status = GameData.GameState.State.MENU;
 			}
 		}

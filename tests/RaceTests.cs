@@ -239,6 +239,8 @@ public class RaceTests : Game
 		GameState.status = GameState.State.GAMEOVER;
 		Engine.Step();
 		Assert.False(camera.audio.isPlaying);
+		Engine.Press("Menu");
+		Assert.True(GameState.status == GameState.State.GAMEOVER && !Drawn("Resume"));
 		GameState.status = GameState.State.LOSE;
 		Engine.Run(3);
 		Assert.True(Drawn("You Lose!") && !Drawn("Resume"));
