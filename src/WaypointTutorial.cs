@@ -160,8 +160,7 @@ public class WaypointTutorial : MonoBehaviour {
 			if (buttonSound) {
 				player.audio.PlayOneShot(buttonSound, GameData.GameState.fxVolume);
 			}
-			// Leaving step 2 with Prev keeps canStep false, and Next does not appear again until
-			// every waypoint is reached.
+			canStep = true;
 			scriptStep--;
 			// A step time far in the past makes the earlier text show in full at once.
 			stepTime = -100;

@@ -131,6 +131,9 @@ public class EventTests : Game
 
 		Click("Next");
 		Click("Next");
+		Click("Prev");
+		Assert.True(Drawn("Arrow.") && Drawn("Next"));
+		Click("Next");
 		foreach (float z in new[] { 870f, 930, 1930 }) {
 			Assert.False(Drawn("Next"));
 			player.transform.position = new Vector3(0, 0, z);
