@@ -65,7 +65,7 @@ public class BigShipFireEvent : MonoBehaviour {
 		bigShip.audio.PlayOneShot(laserShot);
 		
 		//spawn a laser set at the large ship, rotated from the ship towards this object
-		laser = (Transform)Instantiate(laserLine, bigShip.transform.position, Quaternion.FromToRotation(bigShip.transform.position, transform.position));
+		laser = (Transform)Instantiate(laserLine, bigShip.transform.position, Quaternion.LookRotation(transform.position - bigShip.transform.position));
 		laserActive = true;
 		laserTime = Time.time;
 		

@@ -190,6 +190,7 @@ public class EventTests : Game
 		path.pathName = "Ambush";
 		path.nodes = new List<Vector3> { Vector3.zero, new Vector3(0, 0, 100) };
 		GameObject bigShip = Make("Big ship", typeof(AudioSource)), fleet = Make("Fleet");
+		bigShip.transform.position = new Vector3(100, 0, 100);
 		var fire = Make("Decoy", typeof(Renderer), typeof(BigShipFireEvent)).GetComponent<BigShipFireEvent>();
 		fire.transform.parent = Make("Ambush rig").transform;
 		fire.bigShip = bigShip;
@@ -214,6 +215,7 @@ public class EventTests : Game
 		Assert.Equal(new[] { "laser" }, Engine.Sounds);
 		Assert.False(fire.renderer.enabled);
 		Near(new Vector3(0, 0, 100), Engine.Objects.Single(g => g.name == "Boom(Clone)").transform.position, 0.01f);
+		Near(Vector3.left, Engine.Objects.Single(g => g.name == "Laser(Clone)").transform.forward, 0.01f);
 		Engine.Run(1);
 		Assert.True(fire == null && Engine.Objects.All(g => g.name != "Laser(Clone)"));
 
