@@ -64,7 +64,7 @@ public class SafeZoneScript : MonoBehaviour {
                 }
             }
 
-            if (!playerInSafeZone)
+            if (!playerInSafeZone && !deathforsure)
             {
                 doSpookyScaryStuff();
             }
@@ -98,7 +98,7 @@ public class SafeZoneScript : MonoBehaviour {
         if(timer >= 5)
         {
             player.gameObject.SendMessage("Die");
-            deathforsure = false;
+            deathforsure = true;
         }
         else if(timer >= 3.2f)
         {

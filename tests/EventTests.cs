@@ -300,7 +300,7 @@ public class EventTests : Game
 	public void OutsideTheSafeZonesTheWarningsBuildToDeathUnlessThePlayerReturns()
 	{
 		const string warning = "Return to the path";
-		GameObject player = Make("Player", typeof(SphereCollider), typeof(FirstPersonCamera));
+		GameObject player = Make("Player", typeof(SphereCollider), typeof(FirstPersonCamera), typeof(Rigidbody), typeof(SpinOutAndDie));
 		GameObject camera = Make("Camera", typeof(Camera)), opponent = Make("Opponent");
 		player.GetComponent<FirstPersonCamera>().playerCamera = camera.camera;
 		var safe = Make("Safe zone", typeof(AudioSource), typeof(SafeZoneScript)).GetComponent<SafeZoneScript>();
@@ -341,6 +341,8 @@ public class EventTests : Game
 		Assert.True(camera.transform.parent == null);
 		Engine.Run(2.5f);
 		Assert.False(opponent.activeSelf);
+		Engine.Run(0.5f);
+		Assert.True(player == null);
 	}
 
 	[Fact]
