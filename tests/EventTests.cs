@@ -133,6 +133,9 @@ public class EventTests : Game
 
 		Click("Next");
 		Click("Next");
+		Click("Prev");
+		Assert.True(Drawn("Arrow.") && Drawn("Next"));
+		Click("Next");
 		foreach (float z in new[] { 870f, 930, 1930 }) {
 			Assert.False(Drawn("Next"));
 			player.transform.position = new Vector3(0, 0, z);
@@ -194,6 +197,7 @@ public class EventTests : Game
 		path.pathName = "Ambush";
 		path.nodes = new List<Vector3> { Vector3.zero, new Vector3(0, 0, 100) };
 		GameObject bigShip = Make("Big ship", typeof(AudioSource)), fleet = Make("Fleet");
+		bigShip.transform.position = new Vector3(100, 0, 100);
 		var fire = Make("Decoy", typeof(Renderer), typeof(BigShipFireEvent)).GetComponent<BigShipFireEvent>();
 		fire.transform.parent = Make("Ambush rig").transform;
 		fire.bigShip = bigShip;
@@ -218,6 +222,7 @@ public class EventTests : Game
 		Assert.Equal(new[] { "laser" }, Engine.Sounds);
 		Assert.False(fire.renderer.enabled);
 		Near(new Vector3(0, 0, 100), Engine.Objects.Single(g => g.name == "Boom(Clone)").transform.position, 0.01f);
+		Near(Vector3.left, Engine.Objects.Single(g => g.name == "Laser(Clone)").transform.forward, 0.01f);
 		Engine.Run(1);
 		Assert.True(fire == null && Engine.Objects.All(g => g.name != "Laser(Clone)"));
 
@@ -302,7 +307,7 @@ public class EventTests : Game
 	public void OutsideTheSafeZonesTheWarningsBuildToDeathUnlessThePlayerReturns()
 	{
 		const string warning = "Return to the path";
-		GameObject player = Make("Player", typeof(SphereCollider), typeof(FirstPersonCamera));
+		GameObject player = Make("Player", typeof(SphereCollider), typeof(FirstPersonCamera), typeof(Rigidbody), typeof(SpinOutAndDie));
 		GameObject camera = Make("Camera", typeof(Camera)), opponent = Make("Opponent");
 		player.GetComponent<FirstPersonCamera>().playerCamera = camera.camera;
 		var safe = Make("Safe zone", typeof(AudioSource), typeof(SafeZoneScript)).GetComponent<SafeZoneScript>();
@@ -343,6 +348,8 @@ public class EventTests : Game
 		Assert.True(camera.transform.parent == null);
 		Engine.Run(2.5f);
 		Assert.False(opponent.activeSelf);
+		Engine.Run(0.5f);
+		Assert.True(player == null);
 	}
 
 	[Fact]
