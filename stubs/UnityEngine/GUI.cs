@@ -85,7 +85,7 @@ namespace UnityEngine
 		static Rect windowRect;            // its rect, moved by DragWindow; the next Window call returns the move
 		static Rect? focus;                // screen rect of the text field with keyboard focus
 		static int? dragId;                // window being dragged while mouse 0 is held
-		static string hot;                 // button or toggle that took the mouse-down, until the mouse-up
+		static (string, Rect)? hot;        // kind and rect of the button or toggle that took the mouse-down, until the mouse-up
 		static List<Action> windows = new List<Action>();                 // window functions to run after this OnGUI
 		static Dictionary<int, Vector2> dragged = new Dictionary<int, Vector2>();  // a window's drag, for its next Window call
 
@@ -228,7 +228,7 @@ namespace UnityEngine
 		/// <summary>The first button or toggle under the mouse-down takes it; it is clicked by a mouse-up inside it.</summary>
 		static bool Clicked(DrawnControl c)
 		{
-			string id = c.Kind + " " + c.Rect;
+			var id = (c.Kind, c.Rect);
 			if (hot == null && Pressed(c.Rect)) hot = id;
 			if (hot != id || !Input.GetMouseButtonUp(0)) return false;
 			hot = null;
