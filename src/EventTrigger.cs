@@ -43,7 +43,7 @@ public class EventTrigger : MonoBehaviour {
 			triggerReset = 100f;
 		
 		//obviously if we are always triggering on update call/frame then we should trigger it always
-		if (enabled && triggerAlways)
+		if (enabled && (triggerAlways || canTrigger))
 			Trigger();
 	}
 	
@@ -70,8 +70,7 @@ public class EventTrigger : MonoBehaviour {
 				}
 			}
 
-            // When triggerDelay is above zero, the send happens only on a later Trigger call after
-            // the delay; with no further calls nothing is sent.
+            // While armed, Update calls Trigger each frame, so a delayed send goes out once the delay has passed.
             if (canTrigger)
 			{
 				//check whether the delay has passed or not and trigger objects after delay

@@ -289,9 +289,11 @@ public class EventTests : Game
 		Enter(player, b);
 		Assert.Equal(3, Engine.Sounds.Count);
 		Enter(player, c);
-		Engine.Run(0.6f);
+		Engine.Run(0.4f);
 		Assert.Equal(3, Engine.Sounds.Count);
-		Enter(player, c);
+		Engine.Run(0.2f);
+		Assert.Equal(4, Engine.Sounds.Count);
+		Engine.Run(1);
 		Assert.Equal(4, Engine.Sounds.Count);
 
 		EventTrigger always = Zone(Away * 2, "TriggerSound", beeper);
