@@ -67,8 +67,8 @@ public class AIFollowPath : MonoBehaviour
 			// waypoint.
 			po.applyForce((goal - transform.position).normalized * f_MovementForce * po.Mass);
 			
-			// The current forward vector is used as the up hint when turning to face the goal.
-			Quaternion goalRotate = Quaternion.LookRotation(goal - transform.position, transform.forward);
+			// The current up vector is used as the up hint when turning to face the goal.
+			Quaternion goalRotate = Quaternion.LookRotation(goal - transform.position, transform.up);
 			
 			transform.rotation = Quaternion.Slerp(transform.rotation, goalRotate, Time.deltaTime * f_RotateSpeed);
 			

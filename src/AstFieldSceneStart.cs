@@ -129,8 +129,8 @@ public class AstFieldSceneStart : MonoBehaviour {
 		//check for countdown
 		if (countdown)
 		{
-			//end countdown after four seconds
-			if (Time.time - countdownStart >= 4)
+			//end countdown after four seconds, once control has been given
+			if (Time.time - countdownStart >= 4 && control)
 			{
 				countdown = false;
 			}

@@ -61,9 +61,10 @@ public class AsteroidSpawner : MonoBehaviour {
 		// Removal is collected first, because removing from the set while iterating it would
 		// throw.
 		h_RemovedAsteroids.Clear();
+		// Asteroids destroyed elsewhere leave the set, so they no longer count toward the maximum.
+		h_Asteroids.RemoveWhere(t => t == null);
 		foreach(Transform t in h_Asteroids) {
-			// Asteroids more than f_TravelDistance from the spawner are destroyed. Asteroids
-			// destroyed elsewhere stay in the set.
+			// Asteroids more than f_TravelDistance from the spawner are destroyed.
 			if((t.position - transform.position).magnitude > f_TravelDistance) {
 				h_RemovedAsteroids.Add(t);
 			}

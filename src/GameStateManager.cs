@@ -6,7 +6,7 @@ public class GameStateManager : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Checked because the main camera may carry no AudioSource; the MENU and PLAYING cases
-		// below call it without this check.
+		// below check it too.
 		if(Camera.main.audio != null)
 			Camera.main.audio.volume = GameState.bgMusicVolume;
 		// Time.timeScale is set every frame from status, so other scripts change pause behaviour
@@ -18,7 +18,8 @@ public class GameStateManager : MonoBehaviour {
 		case GameState.State.MENU:
 			Screen.showCursor = true;
 			Time.timeScale = 0;
-			Camera.main.audio.Pause();
+			if(Camera.main.audio != null)
+				Camera.main.audio.Pause();
 			break;
 		case GameState.State.MAINMENU:
 			Screen.showCursor = true;
@@ -31,7 +32,7 @@ public class GameStateManager : MonoBehaviour {
 		case GameState.State.PLAYING:
 			Screen.showCursor = true;
 			Time.timeScale = 1;
-			if(!Camera.main.audio.isPlaying) {
+			if(Camera.main.audio != null && !Camera.main.audio.isPlaying) {
 				Camera.main.audio.Play();
 			}
 			break;

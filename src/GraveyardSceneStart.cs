@@ -100,8 +100,8 @@ public class GraveyardSceneStart : MonoBehaviour {
         if (countdown)
         {
             // The countdown runs four seconds from countdownStart: the opponent, player control,
-            // music and timer start at 3s, and the flag clears at 4s.
-            if (Time.time - countdownStart >= 4)
+            // music and timer start at 3s, and the flag clears at 4s once they have.
+            if (Time.time - countdownStart >= 4 && control)
             {
                 countdown = false;
             }

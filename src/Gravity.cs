@@ -14,9 +14,8 @@ public class Gravity : MonoBehaviour {
 	public Vector3 v_Direction = Vector3.down;
 
 	void FixedUpdate () {
-		// Force is scaled by mass so every body gets the same acceleration, and by fixedDeltaTime,
-		// so this is smaller per step than a plain mass*g force.
-		rigidbody.AddForce(f_Acceleration * rigidbody.mass * v_Direction.normalized * Time.fixedDeltaTime);
+		// Force is scaled by mass so every body gets the same acceleration.
+		rigidbody.AddForce(f_Acceleration * rigidbody.mass * v_Direction.normalized);
 	}
 
 	void OnDrawGizmos () {

@@ -102,7 +102,7 @@ public class HangarMenu : MonoBehaviour {
 		}
 		
 		// Some platforms have the "Quit" option hidden
-		if((Application.platform != RuntimePlatform.OSXPlayer) && (Application.platform != RuntimePlatform.WindowsWebPlayer)) {
+		if((Application.platform != RuntimePlatform.OSXWebPlayer) && (Application.platform != RuntimePlatform.WindowsWebPlayer)) {
 			if(GUI.Button(new Rect(Screen.width/2f - 100, Screen.height/2f + 70, 200, 40), "Quit to Desktop")) {
 				GameData.GameState.ingameMenuState = GameData.GameState.IngameMenuState.QUIT;
 			}

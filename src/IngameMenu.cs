@@ -150,7 +150,7 @@ public class IngameMenu : MonoBehaviour {
 			GameData.GameState.ingameMenuState = GameData.GameState.IngameMenuState.ABORT;
 		}
 		//The quit button is hidden on these platforms
-		bool hideQuit = Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.WindowsWebPlayer;
+		bool hideQuit = Application.platform == RuntimePlatform.OSXWebPlayer || Application.platform == RuntimePlatform.WindowsWebPlayer;
 		if (!hideQuit) {
 			if (GUI.Button(new Rect((Screen.width/2f)-100, (Screen.height/2f)+120, 200, 40), "Quit to Desktop")) {
 				GameData.GameState.ingameMenuState = GameData.GameState.IngameMenuState.QUIT;

@@ -139,8 +139,8 @@ public class LaserCannon : MonoBehaviour, WeaponBehavior
 				fireSequence(WeaponFireState.BUTTONDOWN);
 				return;
 			}
-			//check to see if button has been held long enough for a charged shot
-			if (Time.time - f_FireStart >= ac_ChargeSound.length - f_SoundGap && !b_IsCharged)
+			//check to see if button has been held long enough for a charged shot; without a charge sound there is none
+			if (ac_ChargeSound && Time.time - f_FireStart >= ac_ChargeSound.length - f_SoundGap && !b_IsCharged)
 			{
 				b_IsCharged = true;
 				audio.Play();

@@ -48,7 +48,7 @@ public class MainMenuGUI : MonoBehaviour {
 				Application.LoadLevel("Pong");
 			}
 			//The quit button is hidden on these platforms
-			bool hideQuit = Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.WindowsWebPlayer;
+			bool hideQuit = Application.platform == RuntimePlatform.OSXWebPlayer || Application.platform == RuntimePlatform.WindowsWebPlayer;
 			if (!hideQuit) {
 				if (GUI.Button (new Rect((Screen.width/2)-130, Screen.height-80, 260, 50), "Quit")) {
 					Application.Quit();

@@ -21,7 +21,8 @@ public class WaypointHandler : MonoBehaviour {
         }
 
         GameObject player = GameObject.FindGameObjectWithTag("Player");
-        arrow.transform.LookAt(player.transform.position);
+        if (player != null)
+            arrow.transform.LookAt(player.transform.position);
         // The arrow has just been turned toward the player, so this places it 3 units along its
         // own up axis from the waypoint.
         arrow.transform.position = this.transform.position + (arrow.transform.up * 3);

@@ -19,7 +19,7 @@ public class WaypointPathAI : MonoBehaviour {
             if (index == maxIndex && GameData.GameState.status != GameData.GameState.State.WIN) {
                 GameData.GameState.status = GameData.GameState.State.LOSE;
             }
-            else {
+            else if (index < maxIndex) {
                 index++;
                 Vector3 nextPos = path.GetPosition(index);
                 this.transform.position = nextPos;

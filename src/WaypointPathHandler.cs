@@ -67,7 +67,7 @@ public class WaypointPathHandler : MonoBehaviour {
             if (index == maxIndex && GameData.GameState.status != GameData.GameState.State.LOSE) {
                 GameData.GameState.status = GameData.GameState.State.WIN;
             }
-            else {
+            else if (index < maxIndex) {
                 index++;
                 Vector3 nextPos = path.GetPosition(index);
                 this.transform.position = nextPos;

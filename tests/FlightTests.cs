@@ -136,7 +136,7 @@ public class FlightTests : Game
 		Assert.Equal(GameState.State.GAMEOVER, GameState.status);
 		Engine.Step(10);
 		Assert.Equal(GameState.State.LOSE, GameState.status);
-		Assert.True(rock.transform.position.y < 0);
+		Assert.Equal(-9.8f * Time.time, rock.rigidbody.velocity.y, 1);
 		Near(rock.transform.position, boulder.transform.position);
 	}
 
@@ -293,6 +293,13 @@ public class FlightTests : Game
 		Assert.Equal(new[] { "charge", "hum", "blast" }, Engine.Sounds.Skip(4));
 		Engine.Run(0.2f);
 		Assert.False(beam.renderer.enabled);
+		laser.ac_ChargeSound = null;
+		Input.SetButton("Fire1", true);
+		Engine.Run(0.6f);
+		Input.SetButton("Fire1", false);
+		Engine.Step();
+		Assert.Equal(3, emitter.particleCount);
+		NoExceptions();
 
 		var gun = Make("Beam Gun", typeof(ParticleSystem), typeof(AudioSource)).AddComponent<LaserParticleGun>();
 		var trigger = Make("Beam Trigger", typeof(BoxCollider));

@@ -30,5 +30,8 @@ public abstract class Game
 
 	protected static bool Drawn(string text) { return Engine.Drawn.Any(d => d.Text == text); }
 
+	/// <summary>No script threw in any frame so far.</summary>
+	protected static void NoExceptions() { Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Exception")); }
+
 	protected static void Click(string text) { Assert.True(Engine.Click(text), "no control drawn with text " + text); }
 }

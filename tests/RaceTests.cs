@@ -117,6 +117,24 @@ public class RaceTests : Game
 	[InlineData(typeof(SceneStart))]
 	[InlineData(typeof(AstFieldSceneStart))]
 	[InlineData(typeof(GraveyardSceneStart))]
+	public void AFrameThatSpansTheFourthSecondStillHandsOverTheRace(Type intro)
+	{
+		RaceScene(intro, typeof(GraveyardTimerManager));
+		AnyKey();
+		Until("3");
+		Engine.Run(2.5f);
+		Assert.False(GameState.playerControl);
+		Time.timeScale = 100;	// one frame of two seconds
+		Engine.Step();
+		Time.timeScale = 1;
+		Engine.Step();
+		Assert.True(GameState.playerControl && timer.activeSelf && opponent.GetComponent<newEnemyAI_WP>().enabled);
+	}
+
+	[Theory]
+	[InlineData(typeof(SceneStart))]
+	[InlineData(typeof(AstFieldSceneStart))]
+	[InlineData(typeof(GraveyardSceneStart))]
 	public void AKeyJustAfterTheFlyoverLoopsStartsTheRaceAndLaterKeysChangeNothing(Type intro)
 	{
 		RaceScene(intro, typeof(GraveyardTimerManager));
@@ -218,6 +236,18 @@ public class RaceTests : Game
 		Click("Yes");
 		Assert.Equal(new[] { "Graveyard", "Graveyard" }, Engine.LevelLoads);
 		Assert.Equal(GameState.State.PLAYING, GameState.status);
+	}
+
+	[Fact]
+	public void TheStateManagerPausesACameraThatPlaysNoMusic()
+	{
+		Make("Main Camera", typeof(Camera), typeof(GameStateManager)).tag = "MainCamera";
+		GameState.status = GameState.State.PLAYING;
+		Engine.Step();
+		GameState.status = GameState.State.MENU;
+		Engine.Step();
+		Assert.Equal(0f, Time.timeScale);
+		NoExceptions();
 	}
 
 	[Fact]

@@ -36,20 +36,38 @@ public class WaypointRaceTests : Game
 		Engine.Step();
 	}
 
-	[Fact]
-	public void PlayerThroughEveryWaypointWinsTheRace()
+	GameObject player, rival;
+	WaypointPathHandler gate;
+	WaypointPathAI aiGate;
+	GameObject[] points;
+
+	/// <summary>The player's gate and the rival's marker on a route of three objects.</summary>
+	void Course()
 	{
-		GameObject player = At(Racer("Player"), 0, 0, -1000), rival = At(Racer("Rival"), 0, 0, -2000);
-		var gate = Make("Gate", typeof(SphereCollider), typeof(WaypointPathHandler)).GetComponent<WaypointPathHandler>();
+		player = At(Racer("Player"), 0, 0, -1000);
+		rival = At(Racer("Rival"), 0, 0, -2000);
+		gate = Make("Gate", typeof(SphereCollider), typeof(WaypointPathHandler)).GetComponent<WaypointPathHandler>();
 		gate.collider.isTrigger = true;
 		gate.racer = player;
 		gate.arrowPrefab = Make("Arrow").transform;
-		WaypointPathAI aiGate = AiGate(rival, 50);
-		GameObject[] points = { Make("A"), At(Make("B"), 0, 0, 500), At(Make("C"), 300, 0, 1000) };
+		aiGate = AiGate(rival, 50);
+		points = new[] { Make("A"), At(Make("B"), 0, 0, 500), At(Make("C"), 300, 0, 1000) };
 		GameObject route = Make("Route", typeof(ObjectPathBehavior));
 		route.GetComponent<ObjectPathBehavior>().objects = points;
 		gate.transform.parent = aiGate.transform.parent = route.transform;
 		Engine.Step();
+	}
+
+	/// <summary>The racer takes every waypoint of the course in turn.</summary>
+	void Race(GameObject racer)
+	{
+		foreach (GameObject point in points) Visit(racer, point.transform.position);
+	}
+
+	[Fact]
+	public void PlayerThroughEveryWaypointWinsTheRace()
+	{
+		Course();
 
 		Near(Vector3.zero, gate.transform.position);
 		Near(Vector3.zero, aiGate.transform.position);
@@ -70,6 +88,23 @@ public class WaypointRaceTests : Game
 		Assert.NotEqual(GameState.State.WIN, GameState.status);
 		Visit(player, points[2].transform.position);
 		Assert.Equal(GameState.State.WIN, GameState.status);
+
+		Race(rival);
+		Assert.Equal(GameState.State.WIN, GameState.status);
+		Near(points[2].transform.position, aiGate.transform.position);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void RivalFirstLosesTheRaceAndThePlayerLateStaysAtTheLastWaypoint()
+	{
+		Course();
+		Race(rival);
+		Assert.Equal(GameState.State.LOSE, GameState.status);
+		Race(player);
+		Assert.Equal(GameState.State.LOSE, GameState.status);
+		Near(points[2].transform.position, gate.transform.position);
+		NoExceptions();
 	}
 
 	[Fact]
@@ -129,6 +164,9 @@ public class WaypointRaceTests : Game
 		Engine.Step();
 		Vector3 p = box.transform.position;
 		Assert.All(new[] { p.x, p.y, p.z }, c => Assert.InRange(c, 1000f, 1100f));
+		Object.Destroy(player);
+		Engine.Step(2);
+		NoExceptions();
 	}
 
 	static newEnemyAI_WP Enemy(float speed, params Vector3[] wps)
@@ -266,6 +304,9 @@ public class WaypointRaceTests : Game
 		Engine.Run(13);
 		Assert.True(rocks[4] == null);
 		Assert.True(rocks[3] != null);
+		Assert.Equal(6, Asteroids().Length);
+		Object.Destroy(rocks[3]);
+		Engine.Run(1.1f);
 		Assert.Equal(6, Asteroids().Length);
 	}
 
