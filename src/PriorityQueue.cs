@@ -22,15 +22,15 @@ public class PriorityQueue<P,V>
 	public V Dequeue ()
 	{
 		// Dequeue on an empty queue throws, so check IsEmpty first.
-		System.Collections.Generic.SortedDictionary<P, System.Collections.Generic.LinkedList<V>>.KeyCollection.Enumerator o = this.list.Keys.GetEnumerator();
-		o.MoveNext();
-		P index = o.Current;
+		SortedDictionary<P, LinkedList<V>>.KeyCollection.Enumerator priorities = list.Keys.GetEnumerator();
+		priorities.MoveNext();
+		P priority = priorities.Current;
 		
-		System.Collections.Generic.LinkedList<V> list = this.list [index];
-		V value = list.First.Value;
-		list.RemoveFirst();
-		if (list.Count == 0) {
-			this.list.Remove (index);
+		LinkedList<V> linkedList = list [priority];
+		V value = linkedList.First.Value;
+		linkedList.RemoveFirst();
+		if (linkedList.Count == 0) {
+			list.Remove (priority);
 		}
 		return value;
 	}
