@@ -16,7 +16,7 @@ public class LaserGun : MonoBehaviour {
 
 	void Update () {
         // It fires on its own every f_FireDelay seconds and needs no input.
-        if (base.enabled && Time.time > f_LastFired + f_FireDelay) {
+        if (enabled && Time.time > f_LastFired + f_FireDelay) {
 			Transform clone = (Transform)Instantiate(t_LaserPrefab, this.transform.position, this.transform.rotation);
             (clone.collider as SphereCollider).radius = f_Radius;
             CustomProjectile proj = clone.GetComponent<CustomProjectile>();

@@ -35,14 +35,14 @@ public class LaserParticleGun : MonoBehaviour {
 	void Update () {
 
         // Nothing moves until the charge time has passed since Fire.
-        if (base.enabled && Time.time - f_LastFired >= f_LaserChargeTime)
+        if (enabled && Time.time - f_LastFired >= f_LaserChargeTime)
         {
             // Trigger sound.
-            if (b_TriggerSound && base.audio)
+            if (b_TriggerSound && audio)
             {
-                if (!base.audio.isPlaying)
+                if (!audio.isPlaying)
                 {
-                    base.audio.Play();
+                    audio.Play();
                 }
                 // The sound plays at most once per Fire.
                 b_TriggerSound = false;
