@@ -58,11 +58,11 @@ public class AstFieldTimerManager : MonoBehaviour {
 	
 	void SaveTime()
 	{
-		Timer fjordTimer = (Timer)timer.GetComponent(typeof(Timer));
+		Timer raceTimer = (Timer)timer.GetComponent(typeof(Timer));
 		// The completed flag check lets the first finish set a record whatever the stored best is.
-		if (fjordTimer.timeRecorded < GameData.GameState.bestAstFieldTime || !GameData.GameState.astFieldCompleted)
+		if (raceTimer.timeRecorded < GameData.GameState.bestAstFieldTime || !GameData.GameState.astFieldCompleted)
 		{
-			GameData.GameState.bestAstFieldTime = fjordTimer.timeRecorded;
+			GameData.GameState.bestAstFieldTime = raceTimer.timeRecorded;
 			GameData.GameState.astFieldCompleted = true;
 			newRecord = true;
 		}

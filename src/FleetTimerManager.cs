@@ -57,11 +57,11 @@ public class FleetTimerManager : MonoBehaviour {
 	
 	void SaveTime()
 	{
-		Timer fjordTimer = (Timer)timer.GetComponent(typeof(Timer));
+		Timer raceTimer = (Timer)timer.GetComponent(typeof(Timer));
 		// Either a faster time or a first completion counts as a new record.
-		if (fjordTimer.timeRecorded < GameData.GameState.bestFleetTime || !GameData.GameState.fleetCompleted)
+		if (raceTimer.timeRecorded < GameData.GameState.bestFleetTime || !GameData.GameState.fleetCompleted)
 		{
-			GameData.GameState.bestFleetTime = fjordTimer.timeRecorded;
+			GameData.GameState.bestFleetTime = raceTimer.timeRecorded;
 			GameData.GameState.fleetCompleted = true;
 			newRecord = true;
 		}

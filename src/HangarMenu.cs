@@ -115,20 +115,20 @@ public class HangarMenu : MonoBehaviour {
 	/// </summary>
 	void OptionsWindow(int windowID) {
 		
-		string textSpeedotext;
+		string textSpeedText;
 		GameData.GameState.TextSpeedOptions nextSpeed;
 		
 		switch(GameData.GameState.textSpeed){
 			case GameData.GameState.TextSpeedOptions.FAST:
-				textSpeedotext = "Fast";
+				textSpeedText = "Fast";
 				nextSpeed = GameData.GameState.TextSpeedOptions.INSTANT;
 				break;
 			case GameData.GameState.TextSpeedOptions.INSTANT:
-				textSpeedotext = "Instant";
+				textSpeedText = "Instant";
 				nextSpeed = GameData.GameState.TextSpeedOptions.NORMAL;
 				break;
 			default:
-				textSpeedotext = "Normal";
+				textSpeedText = "Normal";
 				nextSpeed = GameData.GameState.TextSpeedOptions.FAST;
 				break;				
 		}
@@ -147,7 +147,7 @@ public class HangarMenu : MonoBehaviour {
 		GUI.Label(new Rect(40, 110, 200, 40), "Text speed:");
 		// One click moves to the next speed in the cycle. The change applies at once and is saved
 		// only on Okay.
-		if(GUI.Button(new Rect(optionsRect.width - 110, 110, 100, 40), textSpeedotext, "altButton"))
+		if(GUI.Button(new Rect(optionsRect.width - 110, 110, 100, 40), textSpeedText, "altButton"))
 			GameData.GameState.textSpeed = nextSpeed;
 		
 		//make tips option
