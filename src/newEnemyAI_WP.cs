@@ -146,24 +146,24 @@ public class newEnemyAI_WP : MonoBehaviour {
 	}
 	
 	List<GameObject> findNearbyPlayers(float maxDist) { //function returns a list of all the players nearby, maxDist is the distance which is 'close' to the player
-		List<GameObject> ObstacleCollection = new List<GameObject>(GameObject.FindGameObjectsWithTag("Player")); //gets a list of all players in the game
+		List<GameObject> PlayerCollection = new List<GameObject>(GameObject.FindGameObjectsWithTag("Player")); //gets a list of all players in the game
 		List<GameObject> nearby = new List<GameObject>(); //list of nearby players
 		
 		
-		foreach(GameObject obstacle in ObstacleCollection) { //find all the players nearby to it
-			float obstacleRad = getObjectRadius(obstacle);
-			float dist = Vector3.Distance(transform.position, obstacle.transform.position)-(obstacleRad+shipRad);
+		foreach(GameObject player in PlayerCollection) { //find all the players nearby to it
+			float playerRad = getObjectRadius(player);
+			float dist = Vector3.Distance(transform.position, player.transform.position)-(playerRad+shipRad);
 			if(dist < maxDist)
-				nearby.Add(obstacle);
+				nearby.Add(player);
 		}
 		
 		return nearby; //return the list
 	}
 	
 	float getObjectRadius(GameObject obj) {//function returns the radius of the object passed in. The radius is very important, since it allows the algorithm to adjust correctly for different objects
-		Vector3 temp = obj.collider.bounds.max-obj.collider.bounds.center; //the greatest x y or z value of the object calculated by taking the centre away from the bounds extremes
+		Vector3 extents = obj.collider.bounds.max-obj.collider.bounds.center; //the greatest x y or z value of the object calculated by taking the centre away from the bounds extremes
 		
-		return getVectorMax(temp);}
+		return getVectorMax(extents);}
 	
 	float getVectorMax(Vector3 vec) {//calculate the maximum value of the x, y, or z component of a vector3
 		float value = vec[0]; //default value of x
