@@ -32,20 +32,20 @@ public class WaypointHandler : MonoBehaviour {
     {
         // Any trigger entering moves the waypoint, whatever the collider. The new spot is picked
         // independently on each axis inside the min/max box.
-        Vector3 temp = new Vector3();
-        temp.x = Random.Range(f_minX, f_maxX);
-        temp.y = Random.Range(f_minY, f_maxY);
-        temp.z = Random.Range(f_minZ, f_maxZ);
-        this.transform.position = temp;
+        Vector3 newPosition = new Vector3();
+        newPosition.x = Random.Range(f_minX, f_maxX);
+        newPosition.y = Random.Range(f_minY, f_maxY);
+        newPosition.z = Random.Range(f_minZ, f_maxZ);
+        this.transform.position = newPosition;
     }
 
     void OnDrawGizmos()
     {
         // The gizmo draws the spawn box: its center is each axis midpoint and its size is each
         // axis span. For example, minX -10 and maxX 30 give center 10 and width 40.
-        Vector3 temp = new Vector3((f_maxX+f_minX)/2, (f_maxY+f_minY)/2, (f_maxZ+f_minZ)/2);
-        Vector3 temp2 = new Vector3((f_maxX-f_minX), (f_maxY-f_minY), (f_maxZ-f_minZ));
+        Vector3 center = new Vector3((f_maxX+f_minX)/2, (f_maxY+f_minY)/2, (f_maxZ+f_minZ)/2);
+        Vector3 size = new Vector3((f_maxX-f_minX), (f_maxY-f_minY), (f_maxZ-f_minZ));
         Gizmos.color = Color.yellow;
-        Gizmos.DrawWireCube(temp, temp2);
+        Gizmos.DrawWireCube(center, size);
     }
 }

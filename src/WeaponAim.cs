@@ -8,13 +8,13 @@ public class WeaponAim : MonoBehaviour {
 
 	void Update () {
 		// Find where the player is aiming, specifically where the mouse is pointing at.
-		Vector3 temp = playerCamera.ScreenToWorldPoint(Input.mousePosition + new Vector3(0, 0, aimDistance));
+		Vector3 aimPoint = playerCamera.ScreenToWorldPoint(Input.mousePosition + new Vector3(0, 0, aimDistance));
 
 		// Make this turret look at that point.
-		this.transform.LookAt(temp);
+		this.transform.LookAt(aimPoint);
 	
 		if (crosshair != null) {
-			crosshair.transform.position = temp;
+			crosshair.transform.position = aimPoint;
 		}
 	}
 }

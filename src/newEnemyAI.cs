@@ -93,9 +93,9 @@ public class newEnemyAI : MonoBehaviour {
 	float getObjectRadius(GameObject obj) {//function returns the radius of the object passed in. The radius is very important, since it allows the algorithm to adjust correctly for different objects
 		// Half-extents of the world-space bounds, so this needs a collider and is only an estimate
 		// for shapes that are not spheres.
-		Vector3 temp = obj.collider.bounds.max-obj.collider.bounds.center; //the greatest x y or z value of the object calculated by taking the centre away from the bounds extremes
+		Vector3 extents = obj.collider.bounds.max-obj.collider.bounds.center; //the greatest x y or z value of the object calculated by taking the centre away from the bounds extremes
 		
-		return getVectorMax(temp);}
+		return getVectorMax(extents);}
 	
 	float getVectorMax(Vector3 vec) {//calculate the maximum value of the x, y, or z component of a vector3
 		// Returns the largest half-extent, which treats the object as a sphere around its biggest
