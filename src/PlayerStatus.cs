@@ -179,14 +179,13 @@ public class PlayerStatus : MonoBehaviour {
 				// Explosion spawns 5 units below the object.
 				pos.y -= 5;
 				GameObject expObject = Instantiate(explosion,pos,Quaternion.identity) as GameObject;
-				Transform expTransform = expObject != null ? expObject.transform : null;
 
-				if(gameObject.tag == "Player" && expTransform != null) {
+				if(gameObject.tag == "Player" && expObject != null) {
 					// For the player the explosion moves to the "UI Indicator" layer with all its
 					// children.
 					int layer = LayerMask.NameToLayer("UI Indicator");
-					expTransform.gameObject.layer = layer;
-					changeChildrenLayer(expTransform, layer);
+					expObject.layer = layer;
+					changeChildrenLayer(expObject.transform, layer);
 				}
 
 				// Objects in deleteOnDeath are destroyed only when an explosion prefab is
