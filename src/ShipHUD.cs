@@ -78,7 +78,7 @@ public class ShipHUD : MonoBehaviour {
 	// Draws the ship's current health status according to a red bar
 	void drawHealthBar() {
 		// Indicator for the heath bar
-		float thisHealthPercentage = status.f_Health / status.f_MaxHealth;;
+		float thisHealthPercentage = status.f_Health / status.f_MaxHealth;
 		
 		// Position & size for health indicator
 		Rect thisHealthPosition = new Rect((Screen.width / 2f) - ((healthBoxWidth / 2)), Screen.height - healthBoxHeight - 4, healthBoxWidth, healthBoxHeight);

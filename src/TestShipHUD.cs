@@ -78,7 +78,7 @@ public class TestShipHUD : MonoBehaviour {
 	// Draws the ship's current health status according to a red bar
 	void drawHealthBar() {
 		// Indicator for the heath bar
-		float thisHealthPercentage = status.f_Health / status.f_MaxHealth;;
+		float thisHealthPercentage = status.f_Health / status.f_MaxHealth;
 		
 		// Position & size for health indicator
 		Rect thisHealthPosition = new Rect((Screen.width / 2f) - healthBoxWidth - 20, Screen.height - healthBoxHeight - 4, healthBoxWidth, healthBoxHeight);
@@ -99,7 +99,7 @@ public class TestShipHUD : MonoBehaviour {
 	// Draws the ship's current shields status according to a red bar
 	void drawShieldsBar() {
 		// Indicator for the shield bar
-		float thisShieldsPercentage = status.f_Shields / status.f_MaxShields;;
+		float thisShieldsPercentage = status.f_Shields / status.f_MaxShields;
 		
 		// Position & size for shields indicator
 		Rect thisShieldsPosition = new Rect((Screen.width / 2f) + 20, Screen.height - shieldsBoxHeight - 4, shieldsBoxWidth, shieldsBoxHeight);
